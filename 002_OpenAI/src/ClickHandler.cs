@@ -1,0 +1,39 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class ClickHandler : MonoBehaviour
+{
+    public Button captureButton;
+    public Image imageToUpdate;
+
+    /// <summary>
+    /// Same flow as ButtonClickHandler, but it puts the result into an Image as a sprite.
+    /// </summary>
+    IEnumerator OnClick()
+    {
+        {
+            // Prevent the default behavior of the button
+            captureButton.interactable = false;
+
+            // Wait for 1 second to allow the coroutine to finish processing
+            yield return new WaitForSeconds(1f);
+
+            // Load the image from the file path
+            string newImageFilePath = System.IO.Path.Combine(Application.persistentDataPath, "new_image.png");
+            // LoadImage replaces this starting size with the file's real size.
+            Texture2D newImage = new Texture2D(1024, 1024);
+            byte[] imageBytes = System.IO.File.ReadAllBytes(newImageFilePath);
+            newImage.LoadImage(imageBytes);
+            newImage.Apply();
+            // Resize the image to fit the display panel
+            Rect rect = imageToUpdate.GetComponent<RectTransform>().rect;
+            // Sizes are cut to whole pixels from the rect; a zero-sized rect gives a zero size.
+            newImage.Resize((int)rect.width, (int)rect.height);
+
+            // Display the image on the UI panel
+            imageToUpdate.sprite = Sprite.Create(newImage, new Rect(0, 0, newImage.width, newImage.height), new Vector2(0.5f, 0.5f));
+
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Only holds the target Image reference.
+/// </summary>
+public class ImageUpdater : MonoBehaviour
+{
+    public Image imageToUpdate;
+}
