@@ -10,6 +10,11 @@ public class ButtonClickHandler : MonoBehaviour
     // Reference to the capture button
     public Button captureButton;
 
+    void Start()
+    {
+        captureButton.onClick.AddListener(() => StartCoroutine(OnClick()));
+    }
+
     /// <summary>
     /// Coroutine: it runs only when started with StartCoroutine, and the button stays disabled
     /// afterwards.

@@ -7,6 +7,11 @@ public class ClickHandler : MonoBehaviour
     public Button captureButton;
     public Image imageToUpdate;
 
+    void Start()
+    {
+        captureButton.onClick.AddListener(() => StartCoroutine(OnClick()));
+    }
+
     /// <summary>
     /// Same flow as ButtonClickHandler, but it puts the result into an Image as a sprite.
     /// </summary>

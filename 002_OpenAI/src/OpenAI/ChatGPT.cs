@@ -8,6 +8,8 @@ namespace OpenAI
     public partial class ChatGPT : MonoBehaviour
     {
         public RectTransform canvas;
+        [SerializeField] private InputField inputField;
+        private OpenAIApi openAI = new OpenAIApi();
         /// <summary>
         /// Any input containing "Holocaust" (case-sensitive) picks that topic; all other input
         /// falls back to "Usa".

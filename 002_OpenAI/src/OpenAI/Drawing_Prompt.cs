@@ -7,6 +7,8 @@ namespace OpenAI
     public partial class Drawing_Prompt : MonoBehaviour
     {
         public RectTransform canvas;
+        [SerializeField] private InputField inputField;
+        private OpenAIApi openAI = new OpenAIApi();
         /// <summary>
         /// Sends the current inputField text as the instructions when the component starts.
         /// </summary>

@@ -7,6 +7,7 @@ namespace OpenAI
     public partial class MEME_GENERATOR : MonoBehaviour
     {
         public RectTransform canvas;
+        private OpenAIApi openAI = new OpenAIApi();
         public async void testInput(string input)
         {
                 Debug.Log(input);
