@@ -77,11 +77,11 @@ public static class Jobs
     public static ChatGPT Palace(string topic)
     {
         var chat = Add<ChatGPT>();
-        chat.canvas = (RectTransform)Add<CanvasGroup>("Canvas").transform;
-        Set(chat, "canvasGroup", chat.canvas.GetComponent<CanvasGroup>());
+        var group = Add<CanvasGroup>("Canvas");
+        chat.canvas = (RectTransform)group.transform;
+        Set(chat, "canvasGroup", group);
         Set(chat, "inputField", Field(topic));
         UnitySynchronizationContext.Run(() => chat.gameObject.SendMessage("Start"));
-        var group = chat.canvas.GetComponent<CanvasGroup>();
         Debug.Log($"canvas group: alpha {group.alpha}, interactable {group.interactable}; {chat.canvas.childCount} images");
         Show(chat.canvas);
         return chat;
