@@ -170,11 +170,12 @@ public static class Jobs
 
     public static MusicClass Music()
     {
-        var music = Add<AudioSource>("Music").gameObject.AddComponent<MusicClass>();
+        var audio = Add<AudioSource>("Music");
+        var music = audio.gameObject.AddComponent<MusicClass>();
         music.PlayMusic();
-        Debug.Log($"isPlaying {music.GetComponent<AudioSource>().isPlaying}");
+        Debug.Log($"isPlaying {audio.isPlaying}");
         music.StopMusic();
-        Debug.Log($"isPlaying {music.GetComponent<AudioSource>().isPlaying}");
+        Debug.Log($"isPlaying {audio.isPlaying}");
         return music;
     }
 

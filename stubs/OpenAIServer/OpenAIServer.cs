@@ -71,7 +71,8 @@ namespace OpenAIServer
             var pixels = Enumerable.Range(0, size[0] * size[1] * 3).Select(i => colour[i % 3]).ToArray();
             using var png = new MemoryStream();
             new ImageWriter().WritePng(pixels, size[0], size[1], ColorComponents.RedGreenBlue, png);
-            var data = Enumerable.Range(0, (int?)request["n"] ?? 1).Select(_ => new JObject { ["b64_json"] = Convert.ToBase64String(png.ToArray()) });
+            var b64 = Convert.ToBase64String(png.ToArray());
+            var data = Enumerable.Range(0, (int?)request["n"] ?? 1).Select(_ => new JObject { ["b64_json"] = b64 });
             return (200, new JObject { ["created"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), ["data"] = new JArray(data) });
         }
 
