@@ -139,7 +139,8 @@ public static class Jobs
         var handler = Add<ButtonClickHandler>();
         handler.displayImage = Add<RawImage>("Panel");
         Capture(handler, handler.captureButton = Panel(input, handler.displayImage));
-        Debug.Log($"RawImage texture {handler.displayImage.texture.width}x{handler.displayImage.texture.height}");
+        var texture = (Texture2D)handler.displayImage.texture;
+        Debug.Log($"RawImage texture {texture.width}x{texture.height}, centre {texture.GetPixelBilinear(0.5f, 0.5f)}");
         return handler;
     }
 
@@ -149,7 +150,7 @@ public static class Jobs
         handler.imageToUpdate = Add<Image>("Panel");
         Capture(handler, handler.captureButton = Panel(input, handler.imageToUpdate));
         var texture = handler.imageToUpdate.sprite.texture;
-        Debug.Log($"Image sprite {texture.width}x{texture.height}");
+        Debug.Log($"Image sprite {texture.width}x{texture.height}, centre {texture.GetPixelBilinear(0.5f, 0.5f)}");
         return handler;
     }
 

@@ -79,7 +79,14 @@ public class JobTests
     private static void SaveNewImage()
     {
         using var file = File.Create(Path.Combine(Application.persistentDataPath, "new_image.png"));
-        new ImageWriter().WritePng(new byte[64 * 48 * 3], 64, 48, ColorComponents.RedGreenBlue, file);
+        new ImageWriter().WritePng(Enumerable.Repeat((byte)204, 64 * 48 * 3).ToArray(), 64, 48, ColorComponents.RedGreenBlue, file);
+    }
+
+    /// <summary>The saved PNG's grey, opaque, not the blank pixels of a resized texture.</summary>
+    private static void AssertShowsTheSavedPng(Texture2D texture)
+    {
+        var pixel = texture.GetPixelBilinear(0.5f, 0.5f);
+        Assert.Equal((0.8, 1.0), (Math.Round(pixel.r, 3), Math.Round(pixel.a, 3)));
     }
 
     [Fact]
@@ -89,6 +96,7 @@ public class JobTests
         var handler = Jobs.Capture("300x200");
         Assert.False(handler.captureButton.interactable);
         Assert.Equal((300, 200), (handler.displayImage.texture.width, handler.displayImage.texture.height));
+        AssertShowsTheSavedPng((Texture2D)handler.displayImage.texture);
     }
 
     [Fact]
@@ -98,6 +106,7 @@ public class JobTests
         var handler = Jobs.CaptureSprite("120.5x80");
         Assert.False(handler.captureButton.interactable);
         Assert.Equal((120, 80), (handler.imageToUpdate.sprite.texture.width, handler.imageToUpdate.sprite.texture.height));
+        AssertShowsTheSavedPng(handler.imageToUpdate.sprite.texture);
     }
 
     [Fact]
@@ -106,7 +115,7 @@ public class JobTests
         var back = Jobs.Background("back");
         Assert.Equal((3, "layer3"), (back.backgroundNum, back.Layer_Sprites[0].name));
         var next = Jobs.Background("next next next next");
-        Assert.Equal((0, "layer3"), (next.backgroundNum, next.Layer_Sprites[0].name));
+        Assert.Equal((0, "layer0"), (next.backgroundNum, next.Layer_Sprites[0].name));
     }
 
     [Fact]

@@ -11,6 +11,9 @@ public class BackgroundControl_0 : MonoBehaviour
 
     public Sprite[] Layer_Sprites;
 
+    // The sprites as first set, so that slot 0 can show each of them without losing its own.
+    private Sprite[] sprites;
+
     public void NextBG()
     {
         int totalNum = Layer_Sprites.Length;
@@ -21,8 +24,9 @@ public class BackgroundControl_0 : MonoBehaviour
         {
             backgroundNum = 0;
         }
-        // Slot 0 is overwritten, so the sprite first held there is lost after the first step.
-        Layer_Sprites[0] = Layer_Sprites[backgroundNum];
+        // Slot 0 shows the chosen sprite, taken from the sprites as first set.
+        sprites ??= (Sprite[])Layer_Sprites.Clone();
+        Layer_Sprites[0] = sprites[backgroundNum];
 
     }
     public void BackBG()
@@ -37,7 +41,8 @@ public class BackgroundControl_0 : MonoBehaviour
             // sprites.
             backgroundNum = totalNum - 1;
         }
-        Layer_Sprites[0] = Layer_Sprites[backgroundNum];
+        sprites ??= (Sprite[])Layer_Sprites.Clone();
+        Layer_Sprites[0] = sprites[backgroundNum];
 
     }
 }

@@ -40,10 +40,18 @@ public class ButtonClickHandler : MonoBehaviour
             // Resize the image to fit the display panel
             Rect rect = displayImage.GetComponent<RectTransform>().rect;
             // Sizes come from the panel's rect and are truncated to whole pixels.
-            newImage.Resize((int)rect.width, (int)rect.height);
+            Texture2D scaledImage = new Texture2D((int)rect.width, (int)rect.height);
+            for (int y = 0; y < scaledImage.height; y++)
+            {
+                for (int x = 0; x < scaledImage.width; x++)
+                {
+                    scaledImage.SetPixel(x, y, newImage.GetPixelBilinear((x + 0.5f) / scaledImage.width, (y + 0.5f) / scaledImage.height));
+                }
+            }
+            scaledImage.Apply();
 
             // Display the image on the UI panel
-            displayImage.texture = newImage;
+            displayImage.texture = scaledImage;
         }
     }
 

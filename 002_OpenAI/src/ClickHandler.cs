@@ -34,10 +34,18 @@ public class ClickHandler : MonoBehaviour
             // Resize the image to fit the display panel
             Rect rect = imageToUpdate.GetComponent<RectTransform>().rect;
             // Sizes are cut to whole pixels from the rect; a zero-sized rect gives a zero size.
-            newImage.Resize((int)rect.width, (int)rect.height);
+            Texture2D scaledImage = new Texture2D((int)rect.width, (int)rect.height);
+            for (int y = 0; y < scaledImage.height; y++)
+            {
+                for (int x = 0; x < scaledImage.width; x++)
+                {
+                    scaledImage.SetPixel(x, y, newImage.GetPixelBilinear((x + 0.5f) / scaledImage.width, (y + 0.5f) / scaledImage.height));
+                }
+            }
+            scaledImage.Apply();
 
             // Display the image on the UI panel
-            imageToUpdate.sprite = Sprite.Create(newImage, new Rect(0, 0, newImage.width, newImage.height), new Vector2(0.5f, 0.5f));
+            imageToUpdate.sprite = Sprite.Create(scaledImage, new Rect(0, 0, scaledImage.width, scaledImage.height), new Vector2(0.5f, 0.5f));
 
         }
     }

@@ -131,12 +131,43 @@ namespace UnityEngine
 
         public void Apply() { }
 
+        /// <summary>Bilinear sample at u, v from 0 to 1, bottom left first, clamped at the edges.</summary>
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = Math.Clamp(u * width - 0.5f, 0, width - 1), y = Math.Clamp(v * height - 0.5f, 0, height - 1);
+            int x0 = (int)x, y0 = (int)y, x1 = Math.Min(x0 + 1, width - 1), y1 = Math.Min(y0 + 1, height - 1);
+            float fx = x - x0, fy = y - y0;
+            var channels = new float[4];
+            for (var i = 0; i < 4; i++)
+            {
+                channels[i] = ((pixels[Index(x0, y0) + i] * (1 - fx) + pixels[Index(x1, y0) + i] * fx) * (1 - fy)
+                    + (pixels[Index(x0, y1) + i] * (1 - fx) + pixels[Index(x1, y1) + i] * fx) * fy) / 255f;
+            }
+            return new Color(channels[0], channels[1], channels[2], channels[3]);
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            var channels = new[] { color.r, color.g, color.b, color.a };
+            for (var i = 0; i < 4; i++) pixels[Index(x, y) + i] = (byte)Math.Round(Math.Clamp(channels[i], 0, 1) * 255);
+        }
+
+        /// <summary>Rows are kept top first, as in the PNG; Unity counts y from the bottom.</summary>
+        private int Index(int x, int y) => ((height - 1 - y) * width + x) * 4;
+
         /// <summary>As in Unity, the new size's pixels are undefined: they start blank.</summary>
         public bool Resize(int width, int height)
         {
             (this.width, this.height, pixels) = (width, height, new byte[width * height * 4]);
             return true;
         }
+    }
+
+    public struct Color
+    {
+        public float r, g, b, a;
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
     public class Sprite : Object

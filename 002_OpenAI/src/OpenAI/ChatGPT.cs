@@ -69,10 +69,8 @@ namespace OpenAI
                 {
                     new ChatMessage()
                     {
-                        // The {input} text has no $ prefix, so it is sent literally rather than
-                        // filled in.
                         Role = "assistant",
-                        Content = "You are helping generate text to transform into images for a memory palace game, the user is required to fill out a memory palace for a given topic, the images you produce will be shown for questions about the given topic, the images produced should be of an iconic style to help the player remember a specific event, builiding, person, or time period. Create a list of 10 items that may be an image for prompt/word: {input}",
+                        Content = $"You are helping generate text to transform into images for a memory palace game, the user is required to fill out a memory palace for a given topic, the images you produce will be shown for questions about the given topic, the images produced should be of an iconic style to help the player remember a specific event, builiding, person, or time period. Create a list of 10 items that may be an image for prompt/word: {inputField.text}",
                     },
 
                     new ChatMessage() {
