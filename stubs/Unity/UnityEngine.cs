@@ -137,11 +137,12 @@ namespace UnityEngine
             float x = Math.Clamp(u * width - 0.5f, 0, width - 1), y = Math.Clamp(v * height - 0.5f, 0, height - 1);
             int x0 = (int)x, y0 = (int)y, x1 = Math.Min(x0 + 1, width - 1), y1 = Math.Min(y0 + 1, height - 1);
             float fx = x - x0, fy = y - y0;
+            int bottomLeft = Index(x0, y0), bottomRight = Index(x1, y0), topLeft = Index(x0, y1), topRight = Index(x1, y1);
             var channels = new float[4];
             for (var i = 0; i < 4; i++)
             {
-                channels[i] = ((pixels[Index(x0, y0) + i] * (1 - fx) + pixels[Index(x1, y0) + i] * fx) * (1 - fy)
-                    + (pixels[Index(x0, y1) + i] * (1 - fx) + pixels[Index(x1, y1) + i] * fx) * fy) / 255f;
+                channels[i] = ((pixels[bottomLeft + i] * (1 - fx) + pixels[bottomRight + i] * fx) * (1 - fy)
+                    + (pixels[topLeft + i] * (1 - fx) + pixels[topRight + i] * fx) * fy) / 255f;
             }
             return new Color(channels[0], channels[1], channels[2], channels[3]);
         }
