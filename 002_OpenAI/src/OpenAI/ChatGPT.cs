@@ -1,4 +1,3 @@
-using OpenAI;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,7 +45,7 @@ namespace OpenAI
                         Content = input
                     }
                 },
-            }); ;
+            });
 
 
             // Only the first choice is read; the reply is logged but not shown on screen.
@@ -99,7 +98,7 @@ namespace OpenAI
 
                 // Requests one image per description, one after another, so the total wait grows
                 // with the list.
-                var image = await openAI.CreateImage(new OpenAI.CreateImageRequest()
+                var image = await openAI.CreateImage(new CreateImageRequest()
                 {
                     Prompt = $"A digital painting of {description}, in the context of the event " + inputField.text,
                     Size = ImageSize.Small

@@ -36,7 +36,7 @@ namespace OpenAI
             Debug.Log(imageDescriptions + "THIS IS A TEST FOR THE MEME");
 
             // The image prompt places input at both ends and does not use the caption text.
-            var image = await openAI.CreateImage(new OpenAI.CreateImageRequest()
+            var image = await openAI.CreateImage(new CreateImageRequest()
             {
                 Prompt = input + "Create me an image wiith text caption" + input + " in the meme style",
                 Size = ImageSize.Small
