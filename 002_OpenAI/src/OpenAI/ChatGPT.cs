@@ -145,7 +145,7 @@ namespace OpenAI
                 {
                     // Strips leading digits, spaces, dots and hyphens, for example "3. - Flag"
                     // gives "Flag".
-                    var description = line.TrimStart(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', ' ', '.', '-', '-', '-', '-', '-' });
+                    var description = line.TrimStart(new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', ' ', '.', '-' });
                     yield return description;
                     finalList.Add(description);
                     // Stops after ten yielded items even if the reply lists more.
