@@ -32,8 +32,8 @@ namespace OpenAI
                 }
             });
 
-            var imageDescriptions = completionResponse.Choices[0].Message.Content;
-            Debug.Log(imageDescriptions + "THIS IS A TEST FOR THE MEME");
+            var caption = completionResponse.Choices[0].Message.Content;
+            Debug.Log(caption + "THIS IS A TEST FOR THE MEME");
 
             // The image prompt places input at both ends and does not use the caption text.
             var image = await openAI.CreateImage(new CreateImageRequest()
@@ -44,7 +44,7 @@ namespace OpenAI
 
             // The caption is saved under the "meme" key before the image is shown, so other scenes
             // can read it.
-            PlayerPrefs.SetString("meme", imageDescriptions);
+            PlayerPrefs.SetString("meme", caption);
             PlayerPrefs.Save();
 
             // If no image data comes back, the caption is still kept.
