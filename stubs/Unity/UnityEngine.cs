@@ -119,7 +119,8 @@ namespace UnityEngine
     {
         private byte[] pixels;
 
-        public Texture2D(int width, int height) => Resize(width, height);
+        /// <summary>As in Unity, the pixels of a new texture are undefined: they start blank.</summary>
+        public Texture2D(int width, int height) => (this.width, this.height, pixels) = (width, height, new byte[width * height * 4]);
 
         /// <summary>Decodes a PNG or JPG; the texture takes the picture's own size.</summary>
         public bool LoadImage(byte[] data)
@@ -155,13 +156,6 @@ namespace UnityEngine
 
         /// <summary>Rows are kept top first, as in the PNG; Unity counts y from the bottom.</summary>
         private int Index(int x, int y) => ((height - 1 - y) * width + x) * 4;
-
-        /// <summary>As in Unity, the new size's pixels are undefined: they start blank.</summary>
-        public bool Resize(int width, int height)
-        {
-            (this.width, this.height, pixels) = (width, height, new byte[width * height * 4]);
-            return true;
-        }
     }
 
     public struct Color
