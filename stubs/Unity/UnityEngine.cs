@@ -150,8 +150,9 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color)
         {
+            int index = Index(x, y);
             var channels = new[] { color.r, color.g, color.b, color.a };
-            for (var i = 0; i < 4; i++) pixels[Index(x, y) + i] = (byte)Math.Round(Math.Clamp(channels[i], 0, 1) * 255);
+            for (var i = 0; i < 4; i++) pixels[index + i] = (byte)Math.Round(Math.Clamp(channels[i], 0, 1) * 255);
         }
 
         /// <summary>Rows are kept top first, as in the PNG; Unity counts y from the bottom.</summary>
